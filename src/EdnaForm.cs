@@ -270,7 +270,7 @@ namespace EdnaStartCS
         {
             string jdkHome = System.Environment.GetEnvironmentVariable("JDK_HOME");
 
-            if (jdkHome == null)
+            if (jdkHome == null || jdkHome.Length == 0)
                 jdkHome = System.Environment.GetEnvironmentVariable("JAVA_HOME");
 
             if (jdkHome != null && jdkHome.Length > 0)
