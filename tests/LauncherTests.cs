@@ -11,6 +11,15 @@ namespace EdnaStartCS.Tests
 {
     public class LauncherTests
     {
+        /// <summary>
+        /// The runner starts a timer as it ends. Under Mono, a timer's first start that meets the
+        /// process's exit aborts it (exit code 134), so the timers are set up here, ahead of that.
+        /// </summary>
+        static LauncherTests()
+        {
+            new System.Threading.Timer(delegate { }).Dispose();
+        }
+
         static readonly string preferencesFile = Path.Combine(Application.StartupPath, "ednaPreferen.ces");
 
         static string entry(string key, string value)
