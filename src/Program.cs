@@ -52,10 +52,9 @@ namespace EdnaStartCS
             inFile.Close();
 
             // Each value sits a fixed offset past its quoted key. With music" at index 100, five
-            // characters from index 114 are read. The local isGerman hides the field, hence
-            // Program.isGerman below.
-            string isGerman = readEntry("language\"",17,2);            
-            string isFullScreen = readEntry("fullscreen\"",19,5);
+            // characters from index 114 are read.
+            string language = readEntry("language\"",17,2);            
+            string fullscreen = readEntry("fullscreen\"",19,5);
             string bufferStrategy = readEntry("bufferStrategy\"",23,5);
             string music = readEntry("music\"",14,5);
             string sound = readEntry("sound\"",14,5);
@@ -63,7 +62,7 @@ namespace EdnaStartCS
             string comment = readEntry("comment\"", 16, 5);
 
             // Anything but exactly "de", including an empty value, selects English.
-            if (isGerman.Equals("de"))
+            if (language.Equals("de"))
                 Program.isGerman = true;
             else
                 Program.isEnglish = true;
@@ -72,7 +71,7 @@ namespace EdnaStartCS
             // ignoreWindowWarning is not set.
             try
             {
-                Program.isFullScreen = bool.Parse(isFullScreen);
+                Program.isFullScreen = bool.Parse(fullscreen);
                 Program.isMusicOn = bool.Parse(music);
                 Program.isSpeechOn = bool.Parse(sound);
                 Program.isSubtitleOn = bool.Parse(text);
