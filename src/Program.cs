@@ -131,13 +131,13 @@ namespace EdnaStartCS
             System.Diagnostics.Process.Start("EdnaWrapper.exe",isCommentOn? "" : "-commentOff");
         }
 
-        private static string readEntry(string splitString, int width, int lenght)
+        private static string readEntry(string lookFor, int startAt, int width)
         {
             string entry = "";
-            int indexOfEntry = preferences.IndexOf(splitString);
+            int indexOfEntry = preferences.IndexOf(lookFor);
             try
             {
-                entry = preferences.Substring(indexOfEntry + width, lenght); 
+                entry = preferences.Substring(indexOfEntry + startAt, width); 
             }
             catch (ArgumentOutOfRangeException) { }
             
