@@ -155,7 +155,6 @@ namespace EdnaStartCS
         /// </summary>
         private static void writeEntry(string lookFor, int startAt, int width, string replaceWith)
         {
-            string toReplace = "";
             string rest = "";
 
             int indexOfReplace = preferences.IndexOf(lookFor) + startAt;
