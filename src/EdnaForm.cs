@@ -184,7 +184,7 @@ namespace EdnaStartCS
             checkBoxSubtitle.Size = new System.Drawing.Size(15, 14);
             checkBoxSubtitle.TabIndex = 13;
             checkBoxSubtitle.UseVisualStyleBackColor = false;
-            checkBoxSubtitle.CheckedChanged += new System.EventHandler(checkBoxText_CheckedChanged);
+            checkBoxSubtitle.CheckedChanged += new System.EventHandler(checkBoxSubtitle_CheckedChanged);
             // 
             // groupBoxLanguage
             // 
@@ -400,10 +400,7 @@ namespace EdnaStartCS
             Program.isSpeechOn = checkBoxSpeech.Checked;
         }
 
-        /// <summary>
-        /// Wired to checkBoxSubtitle in InitializeComponent.
-        /// </summary>
-        private void checkBoxText_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxSubtitle_CheckedChanged(object sender, EventArgs e)
         {
             Program.isSubtitleOn = checkBoxSubtitle.Checked;
         }
